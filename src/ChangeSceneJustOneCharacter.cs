@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ChangeSceneJustOneCharacter : MonoBehaviour {
+	
+	public string needCharacterName;
+	public int level;
+	
+	void OnTriggerEnter2D(Collider2D other){
+		if (other.tag == "CurrentPlayer" && other.name == needCharacterName) {
+			Transform[] pickupables = other.transform.parent.GetComponentsInChildren<Transform>();
+			foreach (Transform t in pickupables) {	
+				if(t.tag == "Player"){
+					t.GetComponent<SpriteRenderer>().enabled = false;
+				}
+			}
+
+			GameObject.Find("Player Manager").SendMessage("ChangeEnabled",false);
+			GameObject.Find("Game Manager").SendMessage("ChangeScene",level);
+		}
+	}
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from a cleared stand-in and a reset State.
+public abstract class Play
+{
+	protected Play()
+	{
+		Engine.Reset();
+		State.Reset();
+	}
+
+	protected static GameObject Obj(string name, Transform parent = null, string tag = "Untagged") => Levels.Obj(name, parent, tag);
+
+	protected static GameObject Find(string name) => GameObject.Find(name);
+
+	// Loads a level: it is built at the end of the first frame and starts in the second.
+	protected static void Load(int level)
+	{
+		Application.LoadLevel(level);
+		Engine.Frame();
+		Engine.Frame();
+	}
+
+	// A key down for one frame, then up for another.
+	protected static void Press(KeyCode key)
+	{
+		Input.SetKey(key, true);
+		Engine.Frame();
+		Input.SetKey(key, false);
+		Engine.Frame();
+	}
+
+	protected static void Enter(GameObject zone, GameObject who) => zone.SendMessage("OnTriggerEnter2D", who.GetComponent<Collider2D>());
+
+	protected static void Exit(GameObject zone, GameObject who) => zone.SendMessage("OnTriggerExit2D", who.GetComponent<Collider2D>());
+
+	protected static string Message()
+	{
+		GameObject panel = Find("MessagePanel");
+		return panel.GetComponent<MessagePanelController>().ShowingMessage() ? panel.transform.GetChild(2).GetComponent<UnityEngine.UI.Text>().text : null;
+	}
+}

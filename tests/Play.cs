@@ -33,6 +33,14 @@ public abstract class Play
 		Engine.Frame();
 	}
 
+	// An animal that joins the party as AddSnake and BearZoneDoor add it.
+	protected static GameObject Join(string name, Vector3 at)
+	{
+		GameObject animal = (GameObject)Object.Instantiate(Engine.Prefab(Levels.Animal(name, null, "Player")), at, Quaternion.identity);
+		animal.transform.parent = Find("Player Manager").transform;
+		return animal;
+	}
+
 	protected static void Enter(GameObject zone, GameObject who) => zone.SendMessage("OnTriggerEnter2D", who.GetComponent<Collider2D>());
 
 	protected static void Exit(GameObject zone, GameObject who) => zone.SendMessage("OnTriggerExit2D", who.GetComponent<Collider2D>());

@@ -21,15 +21,14 @@ public class FixedRoute : MonoBehaviour {
 	void Start () {
         walkEnabled = true;
         targetPointIndex = 0;
-        direction = (pointsRoute[0].transform.position - transform.position).normalized;
+        // Requires State.zookeeperFixedState to already hold a value.
+        transform.position = State.zookeeperFixedState.getPosition();
+        targetPointIndex = State.zookeeperFixedState.getTarget();
+        direction = (pointsRoute[targetPointIndex].transform.position - transform.position).normalized;
         animator = GetComponent<Animator>();
 
         SendMessage("UpdateFlashlightRotation", direction);
         UpdateAnimation();
-
-        // Requires State.zookeeperFixedState to already hold a value.
-        transform.position = State.zookeeperFixedState.getPosition();
-        targetPointIndex = State.zookeeperFixedState.getTarget();
         
     }
 	

@@ -32,7 +32,7 @@ public class FixedRouteGuard : MonoBehaviour {
 
     public void CharacterChanged(Collider2D target)
     {
-        
+        playerCollider = target;
     }
 
     private void UpdateFlashlightRotation(Vector3 direction)

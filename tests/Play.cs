@@ -41,6 +41,8 @@ public abstract class Play
 		return animal;
 	}
 
+	protected static void At(Vector3 expected, GameObject go) => Assert.True((go.transform.position - expected).magnitude < 1e-3, go.name + " at " + go.transform.position);
+
 	protected static void Enter(GameObject zone, GameObject who) => zone.SendMessage("OnTriggerEnter2D", who.GetComponent<Collider2D>());
 
 	protected static void Exit(GameObject zone, GameObject who) => zone.SendMessage("OnTriggerExit2D", who.GetComponent<Collider2D>());

@@ -52,7 +52,7 @@ public class Keepers : Play
 
 		guard.transform.position = new Vector3(-3, 0, 10);
 		Enter(light, monkey);
-		Assert.True(light.GetComponent<AudioSource>().isPlaying);
+		Assert.True(Playing(light));
 		Assert.True(Find("!"));
 		Engine.Frame();
 		Assert.Equal(270, Light(guard), 0.1f);
@@ -78,9 +78,9 @@ public class Keepers : Play
 		Assert.Equal(turns + 1, guard.GetComponent<Animator>().triggers.Count);
 
 		Enter(close, monkey);
-		Assert.True(close.GetComponent<AudioSource>().isPlaying);
+		Assert.True(Playing(close));
 		Exit(close, monkey);
-		Assert.False(close.GetComponent<AudioSource>().isPlaying);
+		Assert.False(Playing(close));
 	}
 
 	// Its route: (90, 25), (90, 27), (88, 27), (88, 25); it starts at State's (88, 25) toward point 0.
@@ -107,12 +107,7 @@ public class Keepers : Play
 	[Fact]
 	public void RouteKeeperWalksAndResumes()
 	{
-		Engine.RegisterLevels(n =>
-		{
-			RouteKeeper();
-			Levels.Persistent();
-		});
-		Load(2);
+		Level(RouteKeeper);
 		GameObject keeper = Find("ZookeeperFixedRoute");
 		Assert.Equal((270f, "walkRight"), (Light(keeper), LastTrigger(keeper)));
 		Engine.Run(1.5f);
@@ -134,12 +129,7 @@ public class Keepers : Play
 	[Fact]
 	public void RouteKeeperLungesOrIsHypnotised()
 	{
-		Engine.RegisterLevels(n =>
-		{
-			RouteKeeper();
-			Levels.Persistent();
-		});
-		Load(2);
+		Level(RouteKeeper);
 		GameObject keeper = Find("ZookeeperFixedRoute"), light = keeper.transform.GetChild(1).gameObject, monkey = Find("Monkey");
 		monkey.transform.position = new Vector3(88, 23, 10);
 		Enter(light, monkey);

@@ -16,25 +16,25 @@ public class Opening : Play
 		Load(0);
 		var menu = Find("Menu").GetComponent<MenuController>();
 		menu.NewGame();
-		Assert.True(menu.clickSoundObject.GetComponent<AudioSource>().isPlaying);
+		Assert.True(Playing(menu.clickSoundObject));
 		Engine.Run(0.04f);
 		Assert.Equal(1, Application.loadedLevel);
 
 		Load(0);
 		menu = Find("Menu").GetComponent<MenuController>();
 		menu.ShowControls();
-		Assert.True(menu.clickSoundObject.GetComponent<AudioSource>().isPlaying);
+		Assert.True(Playing(menu.clickSoundObject));
 		Engine.Run(0.04f);
 		Assert.Equal(5, Application.loadedLevel);
 
 		var controls = Find("Controls").GetComponent<ControlsController>();
 		controls.BackToMenu();
-		Assert.True(controls.clickSoundObject.GetComponent<AudioSource>().isPlaying);
+		Assert.True(Playing(controls.clickSoundObject));
 		Engine.Run(0.04f);
 		Assert.Equal(0, Application.loadedLevel);
 		menu = Find("Menu").GetComponent<MenuController>();
 		menu.QuitGame();
-		Assert.True(menu.clickSoundObject.GetComponent<AudioSource>().isPlaying);
+		Assert.True(Playing(menu.clickSoundObject));
 		Assert.True(Application.hasQuit);
 	}
 

@@ -13,7 +13,7 @@ public class Party : Play
 		Load(1);
 		var game = GameController.gameControllerInstance;
 		game.Help();
-		Assert.True(game.GetComponent<AudioSource>().isPlaying);
+		Assert.True(Playing(game.gameObject));
 		Assert.StartsWith("[Press 'Esc'", Message());
 		Engine.Run(8);
 		string[] hints = { "I need to get out", "I should try to free my friend Snake", "I need something to break the glass", "Now I can break the glass",
@@ -137,15 +137,11 @@ public class Party : Play
 	[Fact]
 	public void SwitchCharacter()
 	{
-		Engine.RegisterLevels(n =>
+		Level(() =>
 		{
-			GameObject detector = Obj("Detector", null, "Detector");
-			Obj("Indicator", detector.transform).SetActive(false);
-			detector.AddComponent<DefaultDetector>().neededCharacter = "Snake(Clone)";
-			Levels.Persistent();
+			Detector("Detector").AddComponent<DefaultDetector>().neededCharacter = "Snake(Clone)";
 			Obj("Level").AddComponent<LevelController>();
-		});
-		Load(1);
+		}, 1);
 		GameObject monkey = Find("Monkey"), detector = Find("Detector"), camera = Find("Main Camera");
 		Press(KeyCode.Q);
 		Assert.Equal("CurrentPlayer", monkey.tag);
@@ -158,8 +154,7 @@ public class Party : Play
 		Enter(detector, monkey);
 		Assert.False(detector.transform.GetChild(0).gameObject.activeSelf);
 
-		Press(KeyCode.Q);
-		Engine.Run(0.3f);
+		Switch();
 		Assert.Equal(("Player", "CurrentPlayer", "Player"), (monkey.tag, snake.tag, bear.tag));
 		Assert.Equal(new Vector3(2, 0, 10), monkey.transform.position);
 		Assert.Equal(new Vector3(0, 0, 10), snake.transform.position);
@@ -190,10 +185,8 @@ public class Party : Play
 		});
 		Load(3);
 		GameObject monkey = Find("Monkey"), snake = Join("Snake", new Vector3(2, 0, 10)), bear = Join("Bear", new Vector3(4, 0, 10));
-		Press(KeyCode.Q);
-		Engine.Run(0.3f);
-		Press(KeyCode.Q);
-		Engine.Run(0.3f);
+		Switch();
+		Switch();
 		GameObject boxes = Obj("Boxes"), box = Obj("Box", boxes.transform);
 		box.AddComponent<SpriteRenderer>();
 		box.AddComponent<BoxCollider2D>();
@@ -227,7 +220,7 @@ public class Party : Play
 		Enter(keeper, monkey);
 		GameObject lose = GameController.gameControllerInstance.losePanel;
 		Assert.True(lose.activeSelf);
-		Assert.True(GameController.gameControllerInstance.loseSoundObject.GetComponent<AudioSource>().isPlaying);
+		Assert.True(Playing(GameController.gameControllerInstance.loseSoundObject));
 		Assert.Equal(1, Find("Fader").GetComponent<Image>().alpha);
 		Engine.Run(2.9f);
 		Assert.Equal(3, Application.loadedLevel);
@@ -250,9 +243,7 @@ public class Party : Play
 			var one = Obj("SnakeDoor").AddComponent<ChangeSceneJustOneCharacter>();
 			one.level = 3;
 			one.needCharacterName = "Snake(Clone)";
-			GameObject detector = Obj("Detector", null, "Detector");
-			Obj("Indicator", detector.transform).SetActive(false);
-			detector.AddComponent<DefaultDetector>().neededCharacter = "Snake(Clone)";
+			Detector("Detector").AddComponent<DefaultDetector>().neededCharacter = "Snake(Clone)";
 			Obj("Alert").AddComponent<ChangeSceneAlert>();
 			Levels.Persistent();
 		});
@@ -282,8 +273,7 @@ public class Party : Play
 		Engine.Run(0.04f);
 		Assert.Equal(4, Application.loadedLevel);
 		Enter(Find("SnakeDoor"), monkey);
-		Press(KeyCode.Q);
-		Engine.Run(0.3f);
+		Switch();
 		Assert.Equal(4, Application.loadedLevel);
 		Enter(Find("SnakeDoor"), snake);
 		Assert.False(monkey.GetComponent<SpriteRenderer>().enabled);

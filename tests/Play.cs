@@ -16,6 +16,39 @@ public abstract class Play
 
 	protected static GameObject Find(string name) => GameObject.Find(name);
 
+	// Registers a level of these objects beside the persistent ones, and loads it; other levels are empty.
+	protected static void Level(System.Action build, int level = 2)
+	{
+		Engine.RegisterLevels(n =>
+		{
+			if (n != level) return;
+			build();
+			Levels.Persistent();
+		});
+		Load(level);
+	}
+
+	// A Detector-tagged object with its hidden indicator as child 0.
+	protected static GameObject Detector(string name, Transform parent = null)
+	{
+		GameObject detector = Obj(name, parent, "Detector");
+		Obj("Indicator", detector.transform).SetActive(false);
+		return detector;
+	}
+
+	protected static SpriteRenderer Renderer(GameObject go) => go.GetComponent<SpriteRenderer>();
+
+	protected static bool Playing(GameObject go) => go.GetComponent<AudioSource>().isPlaying;
+
+	// Switches to the next character and waits for the party to change places.
+	protected static void Switch()
+	{
+		Press(KeyCode.Q);
+		Engine.Run(0.3f);
+	}
+
+	protected static StockController Stock => Find("Stock Manager").GetComponent<StockController>();
+
 	// Loads a level: it is built at the end of the first frame and starts in the second.
 	protected static void Load(int level)
 	{

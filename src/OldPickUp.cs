@@ -41,7 +41,7 @@ public class OldPickUp : MonoBehaviour {
             GameObject.Find("Player Manager").SendMessage("ChangeEnabled", false);
     }
 
-    private void OntriggerEnter2D(Collider2D other)
+    private void OnTriggerEnter2D(Collider2D other)
     {
         if(other.tag == "CurrentPlayer")
         {
@@ -53,7 +53,7 @@ public class OldPickUp : MonoBehaviour {
         }
     }
 
-    private void OntriggerExit2D(Collider2D other)
+    private void OnTriggerExit2D(Collider2D other)
     {
         if (other.tag == "CurrentPlayer")
         {

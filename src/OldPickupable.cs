@@ -17,7 +17,7 @@ public class OldPickupable : MonoBehaviour
         int currentLevel = Application.loadedLevel;
 
         PickupableItem item = new PickupableItem(this.name, this.transform.position, this.gameObject, currentLevel);
-        this.pickupableItemsIndex = State.pickupableItems.IndexOf(item);
+        this.pickupableItemsIndex = State.pickupableItems.FindIndex(item.Equals);
 
         if (this.pickupableItemsIndex == -1)
         {

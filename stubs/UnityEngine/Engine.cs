@@ -31,7 +31,7 @@ namespace UnityEngine
 		{
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			foreach (MonoBehaviour b in Running())
+			foreach (MonoBehaviour b in behaviours.ToList())
 				if (!b.started && b.Running)
 				{
 					b.started = true;
@@ -40,17 +40,15 @@ namespace UnityEngine
 			for (fixedTime += Time.deltaTime; fixedTime >= FixedStep - 1e-5f; fixedTime -= FixedStep)
 			{
 				Time.deltaTime = FixedStep;
-				foreach (MonoBehaviour b in Running()) if (b.Running) GameObject.Call(b, "FixedUpdate");
+				foreach (MonoBehaviour b in behaviours.ToList()) if (b.Running) GameObject.Call(b, "FixedUpdate");
 			}
 			Time.deltaTime = FrameTime * Time.timeScale;
-			foreach (MonoBehaviour b in Running()) if (b.Running) GameObject.Call(b, "Update");
-			foreach (MonoBehaviour b in Running()) if (b.Running) b.StepRoutines();
+			foreach (MonoBehaviour b in behaviours.ToList()) if (b.Running) GameObject.Call(b, "Update");
+			foreach (MonoBehaviour b in behaviours.ToList()) if (b.Running) b.StepRoutines();
 			foreach (MonoBehaviour b in behaviours.Where(b => b.gameObject.InScene).ToList()) b.RunInvocations();
 			EndFrame();
 			frameCount++;
 		}
-
-		static List<MonoBehaviour> Running() => behaviours.Where(b => b.Running).ToList();
 
 		static void EndFrame()
 		{

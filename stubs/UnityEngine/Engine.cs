@@ -53,10 +53,7 @@ namespace UnityEngine
 		static void EndFrame()
 		{
 			foreach (Object o in toDestroy.ToList())
-			{
-				if (o is GameObject go && !go.destroyed) go.DestroyTree(true);
-				else if (o is Component c && !c.destroyed) c.gameObject.Detach(c);
-			}
+				if (o) Object.DestroyImmediate(o);
 			toDestroy.Clear();
 			Input.EndFrame();
 			if (levelToLoad < 0) return;

@@ -84,20 +84,22 @@ public static class Levels
 		GameObject win = Obj("WinPanel", canvas), lose = Obj("LosePanel", canvas);
 		win.SetActive(false);
 		lose.SetActive(false);
+		GameObject winSound = Sound("WinSound", game.transform), loseSound = Sound("LoseSound", game.transform);
 		var controller = game.AddComponent<GameController>();
 		controller.lifePanel = hearts;
 		controller.messagePanel = panel;
 		controller.winPanel = win;
 		controller.losePanel = lose;
-		controller.winSoundObject = Sound("WinSound", game.transform);
-		controller.loseSoundObject = Sound("LoseSound", game.transform);
+		controller.winSoundObject = winSound;
+		controller.loseSoundObject = loseSound;
 
 		GameObject players = Obj("Player Manager", null, "Manager");
 		GameObject monkey = Animal("Monkey", players.transform, "CurrentPlayer");
 		monkey.transform.localPosition = new Vector3(0, 0, 10);
 		monkey.GetComponent<SpriteRenderer>().sortingOrder = 7;
+		var camera = Obj("Main Camera", monkey.transform, "MainCamera").AddComponent<Camera>();
 		var player = players.AddComponent<PlayerController>();
-		player.playerCamera = Obj("Main Camera", monkey.transform, "MainCamera").AddComponent<Camera>();
+		player.playerCamera = camera;
 		player.speed = 5;
 		player.distance = 1.5f;
 		player.followOffset = 0.5f;
@@ -110,9 +112,10 @@ public static class Levels
 		Obj("Icon", row.transform).AddComponent<Image>();
 		Obj("Amount", row.transform).AddComponent<Text>();
 		row.AddComponent<ItemUIController>();
+		GameObject content = Obj("Content", bag.transform);
 		var stockController = stock.AddComponent<StockController>();
 		stockController.insideBag = bag;
-		stockController.contentPanel = Obj("Content", bag.transform);
+		stockController.contentPanel = content;
 		stockController.itemUIPrefab = row;
 		return game;
 	}

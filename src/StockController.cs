@@ -65,7 +65,13 @@ public class StockController : MonoBehaviour {
 
 		if (position >= 0) {
 			itemList [position].Remove ();
+			if (!bagOpened) {
+				insideBag.SetActive (true);
+			}
 			contentPanel.transform.GetChild (position).SendMessage ("SetAmmount", itemList [position].GetAmmount ());
+			if (!bagOpened) {
+				insideBag.SetActive (false);
+			}
 			if (itemList [position].GetAmmount () == 0) {
 				itemList.RemoveAt (position);
 				Destroy (contentPanel.transform.GetChild (position).gameObject);

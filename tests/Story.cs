@@ -66,8 +66,6 @@ public class Story : Play
 		Press(KeyCode.E);
 		Assert.Null(Find("Banana"));
 		Assert.Equal(("Key", "2", "Banana", "2"), (Row(0, 0), Row(0, 2), Row(1, 0), Row(1, 2)));
-		State.showingModalWindow = false;
-		Press(KeyCode.Space);
 		Assert.True(Stock.RemoveItem(new ItemUI("Key", null, 0)));
 		Assert.Equal("1", Row(0, 2));
 		Assert.True(Stock.RemoveItem(new ItemUI("Key", null, 0)));

@@ -40,10 +40,10 @@ namespace UnityEngine
 			for (fixedTime += Time.deltaTime; fixedTime >= FixedStep - 1e-5f; fixedTime -= FixedStep)
 			{
 				Time.deltaTime = FixedStep;
-				foreach (MonoBehaviour b in behaviours.ToList()) if (b.Running) GameObject.Call(b, "FixedUpdate");
+				foreach (MonoBehaviour b in behaviours.ToList()) if (b.started && b.Running) GameObject.Call(b, "FixedUpdate");
 			}
 			Time.deltaTime = FrameTime * Time.timeScale;
-			foreach (MonoBehaviour b in behaviours.ToList()) if (b.Running) GameObject.Call(b, "Update");
+			foreach (MonoBehaviour b in behaviours.ToList()) if (b.started && b.Running) GameObject.Call(b, "Update");
 			foreach (MonoBehaviour b in behaviours.ToList()) if (b.Running) b.StepRoutines();
 			foreach (MonoBehaviour b in behaviours.Where(b => b.gameObject.InScene).ToList()) b.RunInvocations();
 			EndFrame();

@@ -28,6 +28,13 @@ public static class Levels
 	// A blank sprite that stands for the missing art.
 	public static Sprite Art(string name) => new Sprite { name = name };
 
+	// The message panel's text while it shows one, else null.
+	public static string Message()
+	{
+		GameObject panel = GameObject.Find("MessagePanel");
+		return panel && panel.GetComponent<MessagePanelController>().ShowingMessage() ? panel.transform.GetChild(2).GetComponent<Text>().text : null;
+	}
+
 	public static GameObject Sound(string name, Transform parent = null)
 	{
 		GameObject go = Obj(name, parent);

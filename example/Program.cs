@@ -33,8 +33,7 @@ static class Program
 	{
 		action?.Invoke();
 		Engine.Run(seconds);
-		GameObject panel = GameObject.Find("MessagePanel");
-		string message = panel && panel.GetComponent<MessagePanelController>().ShowingMessage() ? panel.transform.GetChild(2).GetComponent<Text>().text : "";
+		string message = Levels.Message() ?? "";
 		GameObject hearts = GameObject.Find("Lifes");
 		int lives = hearts ? hearts.GetComponentsInChildren<Image>().Count(i => i.sprite.name == "Life") : 0;
 		Console.WriteLine($"{name,-26} level {Application.loadedLevel}  hearts {lives}  {message.Replace("\n", " ")}".TrimEnd());

@@ -80,9 +80,5 @@ public abstract class Play
 
 	protected static void Exit(GameObject zone, GameObject who) => zone.SendMessage("OnTriggerExit2D", who.GetComponent<Collider2D>());
 
-	protected static string Message()
-	{
-		GameObject panel = Find("MessagePanel");
-		return panel.GetComponent<MessagePanelController>().ShowingMessage() ? panel.transform.GetChild(2).GetComponent<UnityEngine.UI.Text>().text : null;
-	}
+	protected static string Message() => Levels.Message();
 }

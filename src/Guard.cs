@@ -16,6 +16,7 @@ public class Guard : MonoBehaviour {
 	private Vector3 oldPlayerPosition;
 	private Collider2D target;
 	private Animator animator;
+	private IEnumerator flashlightRotation;
 
 	// Use this for initialization
 	void Start () {
@@ -115,12 +116,13 @@ public class Guard : MonoBehaviour {
 			finalRotation -= direction.x * 90;
 		}
 		if (updatingFlashlightRotation) {
-			StopCoroutine ("UpdateFlashlightRotationSlowly");
+			StopCoroutine (flashlightRotation);
 		}
 		// Actual rotation = 0 <= x < 360
 		float rotation = flashlight.transform.eulerAngles.z;
 		if (!chasing) {
-			StartCoroutine (UpdateFlashlightRotationSlowly (rotation, finalRotation));
+			flashlightRotation = UpdateFlashlightRotationSlowly (rotation, finalRotation);
+			StartCoroutine (flashlightRotation);
 		} else {
 			flashlight.transform.eulerAngles = new Vector3 (0, 0, finalRotation);
 		}

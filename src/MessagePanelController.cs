@@ -44,6 +44,7 @@ public class MessagePanelController : MonoBehaviour {
 
         MessageEnable(true);
 
+        CancelInvoke("DisableMessage");
         Invoke("DisableMessage", duration);
 
     }

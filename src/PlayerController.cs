@@ -18,13 +18,14 @@ public class PlayerController : MonoBehaviour {
 	private int charactersStillChanging;
 	private Vector3 offset;
 	private Vector3 oldFirstCharacterPosition;
+	private IEnumerator followRoutine;
 	public static PlayerController playerControllerInstance;
 
 	// Awake is always called before any Start functions
 	void Awake() {
 
 		if (playerControllerInstance != null) {
-			ChangeCharacterAlert ("Detector");
+			playerControllerInstance.ChangeCharacterAlert ("Detector");
 			DestroyImmediate (gameObject);
 
 		} else {
@@ -145,10 +146,12 @@ public class PlayerController : MonoBehaviour {
 	void UpdatePosition() {
 		
 		if (transform.childCount == 2) {
-			StartCoroutine (UpdatePosition2Animals ());
+			followRoutine = UpdatePosition2Animals ();
+			StartCoroutine (followRoutine);
 		}
 		if (transform.childCount == 3) {
-			StartCoroutine (UpdatePosition3Animals ());
+			followRoutine = UpdatePosition3Animals ();
+			StartCoroutine (followRoutine);
 		}
 	}
 
@@ -245,8 +248,9 @@ public class PlayerController : MonoBehaviour {
 		moveEnabled = false;
 		changeEnabled = false;
 		follow = false;
-		StopCoroutine (UpdatePosition2Animals());
-		StopCoroutine (UpdatePosition3Animals());
+		if (followRoutine != null) {
+			StopCoroutine (followRoutine);
+		}
 		CancelInvoke ("UpdateOldCharacterPosition");
 		int order = transform.GetChild (currentCharacterIndex).GetComponent<SpriteRenderer> ().sortingOrder;
 		playerCamera.transform.parent = transform.parent;

@@ -17,7 +17,7 @@ public class RhinoEscapeEvent : MonoBehaviour {
 
         this.animator = this.GetComponent<Animator>();
         this.rhinoSteps = this.GetComponent<AudioSource>();
-        this.wall.transform.GetChild(0).gameObject.SetActive(true);
+        this.wall.transform.GetChild(0).gameObject.SetActive(State.rhinoFreed);
     }
 
     public void Escape()

@@ -37,6 +37,9 @@ public class Escape : Play
 		Assert.Equal("CurrentPlayer", snake.tag);
 		Load(2);
 		Assert.True(Renderer(Find("Wall")).enabled);
+		Enter(Find("Wall"), snake);
+		Press(KeyCode.E);
+		Assert.Equal(6, Application.loadedLevel);
 	}
 
 	[Fact]
@@ -158,6 +161,7 @@ public class Escape : Play
 	{
 		Level(RhinoZone, 4);
 		GameObject monkey = Find("Monkey"), zone = Find("ThrowZone"), rhino = Find("Rhino");
+		Assert.Null(Find("Gap"));
 		Enter(zone, monkey);
 		Assert.False(Renderer(zone).enabled || Step(0));
 		for (int i = 0; i < 5; i++)

@@ -173,6 +173,13 @@ public class Party : Play
 		bear.GetComponent<SpriteRenderer>().sortingOrder = 2;
 		Load(1);
 		Assert.Equal(7, bear.GetComponent<SpriteRenderer>().sortingOrder);
+
+		Input.SetKey(KeyCode.D, true);
+		while (!monkey.GetComponent<Animator>().GetBool("walkRight")) Engine.Frame();
+		Input.SetKey(KeyCode.D, false);
+		Vector3 leader = bear.transform.position;
+		Switch();
+		At(leader, monkey);
 	}
 
 	[Fact]

@@ -165,11 +165,6 @@ namespace UnityEngine
 
 		public void StopCoroutine(IEnumerator routine) => routines.RemoveAll(r => r.steps == routine);
 
-		// Only coroutines started by name stop this way, and none is.
-		public void StopCoroutine(string methodName)
-		{
-		}
-
 		internal void StepRoutines()
 		{
 			foreach (Routine r in routines.ToArray())

@@ -49,10 +49,10 @@ public class Keepers : Play
 		guard.SendMessage("OnCollisionExit2D", new Collision2D());
 		Engine.Run(0.1f);
 		Assert.Equal(6, guard.GetComponent<Animator>().triggers.Count);
-		Vector3 at = guard.transform.position;
+		Vector3 from = guard.transform.position;
 		Engine.Run(0.3f);
-		at = guard.transform.position - at;
-		Assert.Equal((System.Math.Atan2(-at.x, at.y) * 180 / System.Math.PI + 360) % 360, Light(guard), 0.1f);
+		Vector3 way = guard.transform.position - from;
+		Assert.Equal((System.Math.Atan2(-way.x, way.y) * 180 / System.Math.PI + 360) % 360, Light(guard), 0.1f);
 
 		guard.transform.position = new Vector3(-3, 0, 10);
 		Enter(light, monkey);

@@ -7,8 +7,8 @@ public class ChangeSceneJustOneCharacter : MonoBehaviour {
 	
 	void OnTriggerEnter2D(Collider2D other){
 		if (other.tag == "CurrentPlayer" && other.name == needCharacterName) {
-			Transform[] pickupables = other.transform.parent.GetComponentsInChildren<Transform>();
-			foreach (Transform t in pickupables) {	
+			Transform[] characters = other.transform.parent.GetComponentsInChildren<Transform>();
+			foreach (Transform t in characters) {	
 				if(t.tag == "Player"){
 					t.GetComponent<SpriteRenderer>().enabled = false;
 				}

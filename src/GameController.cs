@@ -137,18 +137,18 @@ public class GameController : MonoBehaviour {
 			}
 		}
 
-		GameObject pcb = (player as Collider2D).gameObject;
-		while (pcb.name != "Monkey") {			
+		GameObject currentPlayer = player.gameObject;
+		while (currentPlayer.name != "Monkey") {			
 			GameObject.Find("Player Manager").SendMessage("ChangeCharacterCatch");
-			pcb = GameObject.FindGameObjectWithTag("CurrentPlayer");
+			currentPlayer = GameObject.FindGameObjectWithTag("CurrentPlayer");
 		}
 
-		pcb.transform.localPosition = new Vector3(0,0,10);
+		currentPlayer.transform.localPosition = new Vector3(0,0,10);
 
 		GameObject.Find("Player Manager").SendMessage("RestoreCharactersOrder");
 
-		Transform[] pickupables = player.transform.parent.GetComponentsInChildren<Transform>();
-		foreach (Transform t in pickupables) {	
+		Transform[] characters = player.transform.parent.GetComponentsInChildren<Transform>();
+		foreach (Transform t in characters) {	
 			if(t.tag == "Player"){
 				t.GetComponent<SpriteRenderer>().enabled = false;
 			}

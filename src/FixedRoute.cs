@@ -20,7 +20,6 @@ public class FixedRoute : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         walkEnabled = true;
-        targetPointIndex = 0;
         // Requires State.zookeeperFixedState to already hold a value.
         transform.position = State.zookeeperFixedState.getPosition();
         targetPointIndex = State.zookeeperFixedState.getTarget();
